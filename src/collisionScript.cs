@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class collisionScript : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Logs the name of every object this collider hits.
+    /// </summary>
+    void OnCollisionEnter(Collision abc)
+    {
+        Debug.Log(abc.collider.gameObject.name);
+    }
+}
