@@ -707,7 +707,7 @@ public class GameControllerScript : MonoBehaviour
             }
             else//Is Thief Mode
             {
-                if (PlayerPrefs.GetInt("LevelsClearedThief") <= (Application.loadedLevel + 1))
+                if (PlayerPrefs.GetInt("LevelsClearedThief") <= (Application.loadedLevel + 1 - 15))
                 {
                     PlayerPrefs.SetInt("LevelsClearedThief", (Application.loadedLevel + 1 - 15));
                 }
@@ -1023,7 +1023,7 @@ public class GameControllerScript : MonoBehaviour
             HD2.tireFriction = PlayerPrefs.GetFloat("TireFriction" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
             HD2.maxSpeedForward = PlayerPrefs.GetFloat("MaxSpeedForward" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
             HD2.maxSpeedReverse = PlayerPrefs.GetFloat("MaxSpeedReverse" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
-            HD2.antiRoll = PlayerPrefs.GetFloat("AntiRoll" + PlayerPrefs.GetInt("SelectedVehicle") + "Police");
+            HD2.antiRoll = PlayerPrefs.GetFloat("AntiRoll" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
             HD2.maxBrakeForce = PlayerPrefs.GetFloat("MaxBrakeForce" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
             HD2.brakeForceToMaxSlip = PlayerPrefs.GetFloat("BrakeForceToMaxSlip" + PlayerPrefs.GetInt("SelectedVehicle") + "Thief");
             if (HD2.antiRoll > 1)

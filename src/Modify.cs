@@ -325,6 +325,7 @@ public class Modify : MonoBehaviour {
 	}
 
 	public void deleteall(){
+		PlayerPrefs.DeleteAll();
 	}
 
 	/// <summary>

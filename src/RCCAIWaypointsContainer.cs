@@ -1,0 +1,6 @@
+/// <summary>
+/// The track's waypoints that the AI cars follow.
+/// </summary>
+public class RCCAIWaypointsContainer : WaypointsHelperContainer
+{
+}
