@@ -143,6 +143,7 @@ public static class Scenes
         game.isEndless = PlayerPrefs.GetInt("mode") == 2;
         game.cutSceneSubsTime = 3;
         game.instPoint = Make("InstPoint").transform;
+        game.instPoint.eulerAngles = new Vector3(0, 90, 0);
         game.DestinationPoint = Make("Destination", 0, 0, 300).transform;
         game.shadow = Make("Shadow");
         game.shadow.AddComponent<FollowScript>();

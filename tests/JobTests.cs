@@ -17,7 +17,10 @@ public class JobTests : Play
         Assert.Equal(3000, truck.GetComponent<VehicleController>().maxDriveForce);
         Assert.Equal(1, truck.GetComponent<VehicleController>().antiRoll);
         Assert.Equal(truck.transform.Find("ShadowFollowPoint").position, Find("Shadow").transform.position);
-        Assert.Equal(truck.transform.Find("Cargo_Box").Find("TrailerShadowPoint").position, Find("TrailerShadow").transform.position);
+        Transform trailer = truck.transform.Find("Cargo_Box").Find("TrailerShadowPoint");
+        Assert.Equal(trailer.position, Find("TrailerShadow").transform.position);
+        Assert.Equal(trailer.rotation, Find("TrailerShadow").transform.rotation);
+        Assert.Equal(Quaternion.identity, Find("Shadow").transform.rotation);
         Assert.True(Find("Fences").activeSelf);
         Assert.Equal(State.isObjective, Controller.currentState);
         Assert.True(Find("ObjectiveDialogue").activeSelf);
