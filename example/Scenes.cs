@@ -52,11 +52,19 @@ public static class Scenes
         return source;
     }
 
-    static Renderer Paint(string name, Transform parent, string paint)
+    // Thief paint, with the police paint, siren and drivers that SetVehicleMat switches.
+    static SetVehicleMat Paintwork(GameObject car)
     {
-        var body = Make(name, parent).AddComponent<Renderer>();
-        body.materials = new[] { new Material(paint + " body"), new Material(paint + " matte") };
-        return body;
+        var mat = car.AddComponent<SetVehicleMat>();
+        var body = Make("Body", car.transform).AddComponent<Renderer>();
+        body.materials = new[] { new Material("thief body"), new Material("thief matte") };
+        mat.vehiclePartsBody = new[] { body };
+        mat.policeMatBody = new Material("police body");
+        mat.policeMatMatte = new Material("police matte");
+        mat.siran = Make("Siren", car.transform);
+        mat.driverPolice = Make("DriverPolice", car.transform);
+        mat.driverThief = Make("DriverThief", car.transform);
+        return mat;
     }
 
     static void Garage()
@@ -117,15 +125,9 @@ public static class Scenes
         lights.wiperSound = Clip("wiper");
         lights.hornSound = Clip("horn");
         lights.radioChatter = Clip("radio chatter");
-        var mat = truck.AddComponent<SetVehicleMat>();
+        SetVehicleMat mat = Paintwork(truck);
         mat.isForPlayerMat = true;
-        mat.vehiclePartsBody = new[] { Paint("Body", truck.transform, "thief") };
-        mat.policeMatBody = new Material("police body");
-        mat.policeMatMatte = new Material("police matte");
         mat.flipIndex1 = 1;
-        mat.siran = Make("Siren", truck.transform);
-        mat.driverPolice = Make("DriverPolice", truck.transform);
-        mat.driverThief = Make("DriverThief", truck.transform);
         Make("ShadowFollowPoint", 0, 0.1f, 0, truck.transform);
         Make("TrailerShadowPoint", 0, 0.1f, 0, Make("Cargo_Box", 0, 0, -6, truck.transform).transform);
         EngineLoop.Prefab(truck);
@@ -245,14 +247,7 @@ public static class Scenes
         ai.MaxDriveForce = 4000;
         ai.MaxBrakeForce = 3000;
         ai.BrakeForceToMaxSlip = 1000;
-        var carMat = car.AddComponent<SetVehicleMat>();
-        carMat.isThiefMode = police;
-        carMat.vehiclePartsBody = new[] { Paint("Body", car.transform, "thief") };
-        carMat.policeMatBody = new Material("police body");
-        carMat.policeMatMatte = new Material("police matte");
-        carMat.siran = Make("Siren", car.transform);
-        carMat.driverPolice = Make("DriverPolice", car.transform);
-        carMat.driverThief = Make("DriverThief", car.transform);
+        Paintwork(car).isThiefMode = police;
 
         var start = Make("StartScene").AddComponent<StartScene>();
         start.vehicleCameraController = camera.GetComponent<VehicleCameraController>();

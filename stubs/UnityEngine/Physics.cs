@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
 
         public Transform transform => collider ? collider.transform : null;
     }
@@ -104,7 +103,7 @@ namespace UnityEngine
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
                 if (inside || near > far || (hitInfo.collider && near >= hitInfo.distance)) continue;
-                hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+                hitInfo = new RaycastHit { collider = c, distance = near };
             }
             return hitInfo.collider;
         }
