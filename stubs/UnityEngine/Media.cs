@@ -21,10 +21,7 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
 
-        public void Play()
-        {
-            if (clip) played.Add(name + ": " + clip.name);
-        }
+        public void Play() => PlayOneShot(clip);
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
 
