@@ -108,15 +108,25 @@ public static class Game
         Console.WriteLine("no button " + method + " on " + name);
     }
 
+    // What the screen shows of each object of that name, then its scripts' public fields.
     static void Inspect(string name)
     {
-        GameObject go = Find(name);
-        if (!go) return;
-        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+        if (!Find(name)) return;
+        foreach (GameObject go in EngineLoop.Objects.Where(g => g.name == name))
         {
-            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            Transform t = go.transform;
+            string shown = name + ": " + (go.activeInHierarchy ? "shown" : "hidden") + ", root " + t.root.name + ", at " + t.position + ", facing " + t.eulerAngles;
+            if (go.GetComponent<UnityEngine.UI.Text>()) shown += ", text \"" + go.GetComponent<UnityEngine.UI.Text>().text + "\"";
+            if (go.GetComponent<UnityEngine.UI.Image>()) shown += ", fill " + Text(go.GetComponent<UnityEngine.UI.Image>().fillAmount);
+            if (go.GetComponent<Renderer>()) shown += ", materials " + Text(go.GetComponent<Renderer>().materials);
+            Console.WriteLine(shown);
+            foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
             {
-                if (!f.IsDefined(typeof(HideInInspector)) && !f.DeclaringType.IsAssignableFrom(typeof(MonoBehaviour))) Console.WriteLine(script.GetType().Name + "." + f.Name + " = " + Text(f.GetValue(script)));
+                Console.WriteLine(script.GetType().Name + (script.enabled ? " enabled" : " disabled"));
+                foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (!f.IsDefined(typeof(HideInInspector)) && !f.DeclaringType.IsAssignableFrom(typeof(MonoBehaviour))) Console.WriteLine(script.GetType().Name + "." + f.Name + " = " + Text(f.GetValue(script)));
+                }
             }
         }
     }

@@ -228,7 +228,7 @@ public static class Scenes
         }
 
         GameObject car = Make("AICar", 0, 0, -30);
-        Box(car, 2, 2, 4).center = new Vector3(0, 1, 0);
+        Box(car, 2, 2, 4).center = new Vector3(0, 0.5f, 0);
         car.AddComponent<VehicleController>();
         car.AddComponent<Rigidbody>();
         var ai = car.AddComponent<VehicleAI>();

@@ -98,10 +98,13 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void StuckAICarReversesThenDetoursByTheHelperPoints()
+    public void StuckAICarReversesUntilItFacesThePlayerThenDetoursByTheHelperPoints()
     {
         Drive(2);
         Do("click StartScene aiActive", "wait 10.1");
+        Assert.Equal(Direction.FRONT, Get<VehicleAI>("AICar").directionState);
+        Assert.Contains("i am facing you", Log);
+        Do("move HD2Night 50 0 0", "wait 5");
         Assert.Equal(Direction.REVERSE, Get<VehicleAI>("AICar").directionState);
         Assert.Equal(-1, Get<VehicleController>("AICar").throttleInput);
         Get<Rigidbody>("AICar").velocity = new Vector3(0, 0, 10);
