@@ -116,9 +116,12 @@ public static class Game
         {
             Transform t = go.transform;
             string shown = name + ": " + (go.activeInHierarchy ? "shown" : "hidden") + ", root " + t.root.name + ", at " + t.position + ", facing " + t.eulerAngles;
-            if (go.GetComponent<UnityEngine.UI.Text>()) shown += ", text \"" + go.GetComponent<UnityEngine.UI.Text>().text + "\"";
-            if (go.GetComponent<UnityEngine.UI.Image>()) shown += ", fill " + Text(go.GetComponent<UnityEngine.UI.Image>().fillAmount);
-            if (go.GetComponent<Renderer>()) shown += ", materials " + Text(go.GetComponent<Renderer>().materials);
+            var label = go.GetComponent<UnityEngine.UI.Text>();
+            var image = go.GetComponent<UnityEngine.UI.Image>();
+            var renderer = go.GetComponent<Renderer>();
+            if (label) shown += ", text \"" + label.text + "\"";
+            if (image) shown += ", fill " + Text(image.fillAmount);
+            if (renderer) shown += ", materials " + Text(renderer.materials);
             Console.WriteLine(shown);
             foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
             {
