@@ -64,6 +64,7 @@ public static class Scenes
         mat.siran = Make("Siren", car.transform);
         mat.driverPolice = Make("DriverPolice", car.transform);
         mat.driverThief = Make("DriverThief", car.transform);
+        mat.flipIndex1 = 1;
         return mat;
     }
 
@@ -127,7 +128,6 @@ public static class Scenes
         lights.radioChatter = Clip("radio chatter");
         SetVehicleMat mat = Paintwork(truck);
         mat.isForPlayerMat = true;
-        mat.flipIndex1 = 1;
         Make("ShadowFollowPoint", 0, 0.1f, 0, truck.transform);
         Make("TrailerShadowPoint", 0, 0.1f, 0, Make("Cargo_Box", 0, 0, -6, truck.transform).transform);
         EngineLoop.Prefab(truck);

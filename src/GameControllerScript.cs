@@ -19,6 +19,7 @@ public class GameControllerScript : MonoBehaviour
 
     //Level Specific Parameters to be Set Manually
     private float presentLevelTimer;
+    private float startLevelTimer;
 
     int mins;
     int secs;
@@ -245,9 +246,9 @@ public class GameControllerScript : MonoBehaviour
             AudioListener.volume = 1.0f;
         }
 
+        tempClip = bgMusic.clip;
         if (PlayerPrefs.GetInt("Sound") == 0)
         {
-            tempClip = bgMusic.clip;
             bgMusic.Play();
             bgMusic.loop = false;
         }
@@ -284,6 +285,7 @@ public class GameControllerScript : MonoBehaviour
             }
             fences.SetActive(false);
         }
+        startLevelTimer = presentLevelTimer;
 
 
         // The vehicle must exist before the first UpdateTime tick reaches gameplay. SetCamera and
@@ -950,11 +952,12 @@ public class GameControllerScript : MonoBehaviour
                     levelTime = string.Format("{0:00}:{1:00}:{2:00}", mins, secs, 60 - countMilliSecond);
                     gameTime.text = levelTime;
                     Debug.Log("presentLevelTimer " + presentLevelTimer);
-                    if (presentLevelTimer < (presentLevelTimer / 2))
+                    if (!timeAlert && presentLevelTimer < (startLevelTimer / 2))
                     {
                         bgMusic.volume = 0.2f;
                         audioSourceSub.PlayOneShot(TimeVoice, 1);
                         StartCoroutine(mainSound(TimeVoice));
+                        timeAlert = true;
                     }
                 }
             }
@@ -972,15 +975,14 @@ public class GameControllerScript : MonoBehaviour
                 gameTime.text = levelTime;
                 if (!timeAlert)
                 {
-                    if (presentLevelTimer < (presentLevelTimer / 2))
+                    // The alert plays once, when less than half of the level's time is left.
+                    if (presentLevelTimer < (startLevelTimer / 2))
                     {
                         bgMusic.volume = 0.2f;
                         audioSourceSub.PlayOneShot(TimeVoice, 1);
                         StartCoroutine(mainSound(TimeVoice));
+                        timeAlert = true;
                     }
-                    // The alert check runs only on the first gameplay frame, because timeAlert is
-                    // set right after it.
-                    timeAlert = true;
                 }
             }
         }

@@ -297,11 +297,12 @@ public class Modify : MonoBehaviour {
 				// seed.
 				PlayerPrefs.SetFloat ("MaxDriveSlip" + i + "Police", PlayerPrefs.GetFloat("MaxDriveSlip" + i + "Police") + iniMaxDriveSlip);
 				PlayerPrefs.SetFloat ("DriveForceToMaxSlip" + i + "Police", PlayerPrefs.GetFloat("DriveForceToMaxSlip" + i + "Police") + iniDriveForceToMaxSlip);
+				PlayerPrefs.SetFloat ("ForceCurveShape" + i + "Police", PlayerPrefs.GetFloat ("ForceCurveShape" + i + "Police") + iniForceCurveShape);
 				PlayerPrefs.SetFloat ("MaxDriveForce" + i + "Police", PlayerPrefs.GetFloat ("MaxDriveForce" + i + "Police") + iniMaxDriveForce);
 
 				PlayerPrefs.SetFloat ("TireFriction" + i + "Police", PlayerPrefs.GetFloat ("TireFriction" + i + "Police") + iniTireFriction);
 				PlayerPrefs.SetFloat ("MaxSpeedForward" + i + "Police", PlayerPrefs.GetFloat ("MaxSpeedForward" + i + "Police") + iniMaxSpeedForward);
-				PlayerPrefs.SetFloat ("MaxSpeedReverse" + i + "Police", PlayerPrefs.GetFloat ("MaxSpeedReverse" + i) + iniMaxSpeedReverse);
+				PlayerPrefs.SetFloat ("MaxSpeedReverse" + i + "Police", PlayerPrefs.GetFloat ("MaxSpeedReverse" + i + "Police") + iniMaxSpeedReverse);
 				PlayerPrefs.SetFloat ("AntiRoll" + i + "Police", PlayerPrefs.GetFloat ("AntiRoll" + i + "Police") + iniAntiRoll);
 				PlayerPrefs.SetFloat ("MaxBrakeForce" + i + "Police", PlayerPrefs.GetFloat ("MaxBrakeForce" + i + "Police") + iniMaxBrakeForce);
 				PlayerPrefs.SetFloat ("BrakeForceToMaxSlip" + i + "Police", PlayerPrefs.GetFloat ("BrakeForceToMaxSlip" + i + "Police") + iniBrakeForceToMaxSlip);
@@ -311,6 +312,7 @@ public class Modify : MonoBehaviour {
 			if (!PlayerPrefs.HasKey ("initialization"+i+"Thief")) {
 				PlayerPrefs.SetFloat ("MaxDriveSlip" + i + "Thief", PlayerPrefs.GetFloat("MaxDriveSlip" + i + "Thief") + iniMaxDriveSlip);
 				PlayerPrefs.SetFloat ("DriveForceToMaxSlip" + i + "Thief", PlayerPrefs.GetFloat("DriveForceToMaxSlip" + i + "Thief") + iniDriveForceToMaxSlip);
+				PlayerPrefs.SetFloat ("ForceCurveShape" + i + "Thief", PlayerPrefs.GetFloat ("ForceCurveShape" + i + "Thief") + iniForceCurveShape);
 				PlayerPrefs.SetFloat ("MaxDriveForce" + i + "Thief", PlayerPrefs.GetFloat ("MaxDriveForce" + i + "Thief") + iniMaxDriveForce);
 
 				PlayerPrefs.SetFloat ("TireFriction" + i + "Thief", PlayerPrefs.GetFloat ("TireFriction" + i + "Thief") + iniTireFriction);

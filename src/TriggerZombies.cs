@@ -35,14 +35,15 @@ public class TriggerZombies : MonoBehaviour
         zombieCols = Physics.OverlapSphere(transform.position, radius, maskZombie);
         ResetCar();
         // While fewer than maxZombie zombies are in range, the parent of the nearest collider must
-        // carry a ZombieGenerator, which is flagged every frame.
+        // carry a ZombieGenerator, which is flagged every frame. With no collider found at start,
+        // there is no generator to flag.
         if (maxZombie > zombieCols.Length)
         {
             enableIns = true;
         }
 
 
-        if (enableIns)
+        if (enableIns && closestTransform)
         {
             closestTransform.parent.GetComponent<ZombieGenerator>().isGenerate = true;
             enableIns = false;

@@ -215,9 +215,10 @@ public class VehicleAI : MonoBehaviour {
                         }
                         else
                         {
-                            closeHelperPointChild(currentHelperPoint);
+                            Transform helperParent = currentHelperPoint;
+                            closeHelperPointChild(helperParent);
 
-                            if (helperCounter < currentHelperPoint.childCount)
+                            if (helperCounter < helperParent.childCount)
                             {
                                 if (Vector3.Distance(transform.position, target.position) < distanceFromTarget)
                                 {
@@ -225,9 +226,9 @@ public class VehicleAI : MonoBehaviour {
                                     isOut = false;
                                 }
 
-                                dir.LookAt(currentHelperPoint.GetChild(helperCounter).position);
+                                dir.LookAt(helperParent.GetChild(helperCounter).position);
 
-                                if (Vector3.Distance(transform.position, currentHelperPoint.GetChild(helperCounter).position) < currentHelperPointNextPointDistance)
+                                if (Vector3.Distance(transform.position, helperParent.GetChild(helperCounter).position) < currentHelperPointNextPointDistance)
                                 {
                                     helperCounter++;
                                 }
@@ -395,9 +396,13 @@ public class VehicleAI : MonoBehaviour {
 
     IEnumerator delayVehicleDeactive()
     {
-        // Reverse always ends after delayVehicleDeactiveTime even if the player was never faced.
+        // Reverse always ends after delayVehicleDeactiveTime even if the player was never faced,
+        // unless the car was destroyed meanwhile.
         yield return new WaitForSeconds(delayVehicleDeactiveTime);
-        directionState = DirectionState.FRONT;
+        if (directionState != DirectionState.DESTROY)
+        {
+            directionState = DirectionState.FRONT;
+        }
     }
 
     public void closeHelperPoint()
@@ -467,6 +472,8 @@ public class VehicleAI : MonoBehaviour {
     void initialize()
     {
         VehicleControlleraAI.maxDriveForce = MaxDriveForce;
+        VehicleControlleraAI.maxDriveSlip = MaxDriveSlip;
+        VehicleControlleraAI.driveForceToMaxSlip = DriveForceToMaxSlip;
         VehicleControlleraAI.tireFriction = TireFriction;
         VehicleControlleraAI.maxSpeedForward = MaxSpeedForward;
         VehicleControlleraAI.maxSpeedReverse = MaxSpeedReverse;

@@ -83,9 +83,8 @@ public class SetVehicleMat : MonoBehaviour
                     {
                         Material[] m;
                         m = renderer.materials;
-                        // These slots are fixed at 0 and 1 instead of flipIndex and flipIndex1.
-                        m[0] = policeMatBody;
-                        m[1] = policeMatMatte;
+                        m[flipIndex] = policeMatBody;
+                        m[flipIndex1] = policeMatMatte;
                         renderer.materials = m;
                     }
                     if (isFilip)

@@ -51,6 +51,8 @@ public class JobTests : Play
         Assert.Single(AudioSource.played, "Music: music");
         Do("wait 0.1");
         Assert.Equal(2, AudioSource.played.Count(p => p == "Music: music"));
+        Do("pref Sound 1", "load 2", "wait 0.1", "click GameController GameplayButtons 0", "click GameController selectControls 0", "wait 2.1");
+        Assert.Equal(3, AudioSource.played.Count(p => p == "Music: music"));
     }
 
     [Fact]
@@ -59,6 +61,7 @@ public class JobTests : Play
         Drive(1);
         Do("wait 18.5");
         Assert.StartsWith("00:02:", Controller.gameTime.text);
+        Assert.Single(AudioSource.played, "Voice: time voice");
         Do("wait 2");
         Assert.Equal(State.isGamePlay, Controller.currentState);
         Do("wait 1");
@@ -190,6 +193,7 @@ public class JobTests : Play
     {
         Do("pref Cash 5000", "pref isPoliceMode 1", "pref Vehicle 0Police 1", "load 0", "wait 0.02");
         Assert.Equal(2500, PlayerPrefs.GetFloat("MaxDriveForce2Thief"));
+        Assert.Equal(0.5f, PlayerPrefs.GetFloat("ForceCurveShape2Thief"));
         Assert.Equal("Cash $5000", Get<UnityEngine.UI.Text>("CashText").text);
         Do("click Garage showModifyPanel", "click Garage MotorUpdate", "click Garage AccelerationUpdate", "click Garage AntiRollUpdate", "click Garage BrakesUpdate");
         Assert.True(Find("ModifyPanel").activeSelf && Get<MainMenuScript>("MainMenu").isModify);
@@ -260,6 +264,8 @@ public class JobTests : Play
     {
         Do("load 2", "wait 1");
         Assert.Equal(3, EngineLoop.Objects.Count(g => g.name == "Zombie(Clone)"));
+        Do("load 2", "move ZombieTrigger 0 0 0", "wait 1");
+        Assert.DoesNotContain("NullReferenceException", Log);
     }
 
     [Fact]

@@ -59,6 +59,8 @@ public class RuleTests : Play
         Drive(2);
         Do("wait 2");
         Assert.StartsWith("06:38:", Controller.gameTime.text);
+        Do("wait 200");
+        Assert.Single(AudioSource.played, "Voice: time voice");
     }
 
     [Fact]
@@ -114,13 +116,18 @@ public class RuleTests : Play
         Do("move AICar 60 0 0", "move AICar 60 0 30");
         Vector3 toNext = (Find("Helper0b").transform.position - Find("Dir").transform.position).normalized;
         Assert.True(Vector3.Distance(toNext, Find("Dir").transform.forward) < 0.01f);
+        Drive(16, false);
+        Do("click StartScene aiActive", "move HD2Night 50 0 0", "wait 10.1", "move AICar 60 0 30", "move AICar 60 0 50");
+        toNext = (Find("Helper0b").transform.position - Find("Dir").transform.position).normalized;
+        Assert.True(Vector3.Distance(toNext, Find("Dir").transform.forward) < 0.01f);
     }
 
     [Fact]
     public void DestroyedAICarBrakesToAStopWithCappedTuning()
     {
         Drive(2);
-        Do("click StartScene aiActive", "wait 1", "click AICar DestroyedVehicle", "wait 2");
+        Do("click StartScene aiActive", "wait 10.1", "click AICar DestroyedVehicle", "wait 4");
+        Assert.Equal(Direction.DESTROY, Get<VehicleAI>("AICar").directionState);
         var car = Get<VehicleController>("AICar");
         Assert.True(car.brakeInput > 0.99f && car.throttleInput < 0.01f);
         Assert.Equal(1, car.antiRoll);

@@ -7,6 +7,7 @@ namespace EVP
     public class VehicleController : MonoBehaviour
     {
         public float maxDriveForce;
+        public float maxDriveSlip;
         public float driveForceToMaxSlip;
         public float tireFriction;
         public float maxSpeedForward;
