@@ -484,7 +484,7 @@ public class GameControllerScript : MonoBehaviour
     {
         // index comes from the saved "SelectedVehicle" and must be within truckArray, or this
         // throws.
-        playerRef = Instantiate(truckArray[index], instPoint.position, instPoint.rotation) as GameObject;
+        playerRef = Instantiate(truckArray[index], instPoint.position, instPoint.rotation);
 
 
         UpdateVehicle(playerRef);
@@ -928,7 +928,6 @@ public class GameControllerScript : MonoBehaviour
                     mins = (int)(presentLevelTimer / 60);
                     secs = (int)(presentLevelTimer % 60);
                     millisecs = (int)(presentLevelTimer % 60);
-                    float timer = Time.time * 1000;
                     // The third field counts frames, not milliseconds. It wraps after 98 here, so
                     // its speed depends on frame rate.
                     countMilliSecond += 1;
@@ -943,7 +942,6 @@ public class GameControllerScript : MonoBehaviour
                     mins = (int)(presentLevelTimer / 60);
                     secs = (int)(presentLevelTimer % 60);
                     millisecs = (int)(presentLevelTimer % 60);
-                    float timer = Time.time * 1000;
                     countMilliSecond += 1;
                     // This counts frames from 0 to 59 and shows 60 minus the count, so the field
                     // reads from 60 down to 1.
@@ -967,7 +965,6 @@ public class GameControllerScript : MonoBehaviour
                 mins = (int)(presentLevelTimer / 60);
                 secs = (int)(presentLevelTimer % 60);
                 millisecs = (int)(presentLevelTimer % 60);
-                float timer = Time.time * 1000;
                 countMilliSecond += 1;
                 if (countMilliSecond == 60)
                     countMilliSecond = 0;
