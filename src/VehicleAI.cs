@@ -308,7 +308,7 @@ public class VehicleAI : MonoBehaviour {
                 throttleInput = Mathf.Lerp(throttleInput, 0, dampInput * Time.deltaTime);
                 Accelerator();
                 Steering();
-                Break();
+                Brake();
             }
         }
     }
@@ -326,14 +326,14 @@ public class VehicleAI : MonoBehaviour {
             }
             Accelerator();
             Steering();
-            Break();
+            Brake();
             Handbrake();
         }
     }
 
     void Accelerator() { VehicleControlleraAI.throttleInput = throttleInput; }
     void Steering() { VehicleControlleraAI.steerInput = steerInput; }
-    void Break() { VehicleControlleraAI.brakeInput = brakeInput; }
+    void Brake() { VehicleControlleraAI.brakeInput = brakeInput; }
     void Handbrake() { VehicleControlleraAI.handbrakeInput = handbrakeInput; }
 
     private void FindDirection()
@@ -414,11 +414,11 @@ public class VehicleAI : MonoBehaviour {
 
         foreach (Transform t in helperPoints)
         {
-            float dot = Vector3.Distance(pos, t.position);
+            float distance = Vector3.Distance(pos, t.position);
 
-            if (dot < closeValue)
+            if (distance < closeValue)
             {
-                closeValue = dot;
+                closeValue = distance;
                 currentHelperPoint = t;
             }
         }
@@ -431,22 +431,22 @@ public class VehicleAI : MonoBehaviour {
     public void closeHelperPointChild(Transform parent)
     {
         int count = 0;
-        Transform[] helperPointParents = new Transform[parent.childCount];
-        for (int i = 0; i < helperPointParents.Length; i++)
+        Transform[] children = new Transform[parent.childCount];
+        for (int i = 0; i < children.Length; i++)
         {
-            helperPointParents[i] = parent.GetChild(i);
+            children[i] = parent.GetChild(i);
         }
 
         float closeValue = 10000000000f;
         Vector3 pos = transform.position;
 
-        foreach (Transform t in helperPointParents)
+        foreach (Transform t in children)
         {
-            float dot = Vector3.Distance(pos, t.position);
+            float distance = Vector3.Distance(pos, t.position);
 
-            if (dot < closeValue)
+            if (distance < closeValue)
             {
-                closeValue = dot;
+                closeValue = distance;
                 currentHelperPoint = t;
                 helperCounter = count;
             }

@@ -17,8 +17,8 @@ public class collisionScript : MonoBehaviour
     /// <summary>
     /// Logs the name of every object this collider hits.
     /// </summary>
-    void OnCollisionEnter(Collision abc)
+    void OnCollisionEnter(Collision collision)
     {
-        Debug.Log(abc.collider.gameObject.name);
+        Debug.Log(collision.collider.gameObject.name);
     }
 }
