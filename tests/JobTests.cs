@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State = GameControllerScript.GameState;
 
-// One test a job of JOBS.md, in its order.
+// One test for each thing the game does, from the level start to the ads.
 public class JobTests : Play
 {
     [Fact]

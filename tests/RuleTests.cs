@@ -5,7 +5,7 @@ using Xunit;
 using State = GameControllerScript.GameState;
 using Direction = VehicleAI.DirectionState;
 
-// The rules, branches and slips that the jobs rest on.
+// The rules and branches that the game's features rest on.
 public class RuleTests : Play
 {
     [Fact]
